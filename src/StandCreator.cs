@@ -11,6 +11,7 @@ using HSVPicker;
 public class StandCreator : MonoBehaviour
 {
     public Errores error;
+    [SerializeField] string url = "https://tradeshow-backend.example/api/Index.php";
     public static StandCreator Instance { get; private set; }
 
     void Awake()
@@ -106,7 +107,7 @@ public class StandCreator : MonoBehaviour
         form.AddField("genero", PlayerPrefs.GetInt("mucho").ToString());
         form.AddField("asesor", PlayerPrefs.GetString("pj_json"));
 
-        using (UnityWebRequest www = UnityWebRequest.Post("https://tradeshow-backend.example/api/Index.php", form))
+        using (UnityWebRequest www = UnityWebRequest.Post(url, form))
         {
             // The panel is hidden before the result is checked, so it also closes when the request
             // fails.

@@ -1,0 +1,20 @@
+// Stand-in for Unity's UnityEngine.Events: actions and events with their listeners, called in order.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        UnityAction listeners;
+        public void AddListener(UnityAction call) => listeners += call;
+        public void Invoke() => listeners?.Invoke();
+    }
+
+    public class UnityEvent<T0>
+    {
+        UnityAction<T0> listeners;
+        public void AddListener(UnityAction<T0> call) => listeners += call;
+        public void Invoke(T0 arg0) => listeners?.Invoke(arg0);
+    }
+}
