@@ -82,12 +82,15 @@ public static class Play
                 case "show": return Show(Find(words[1]));
                 default: return "unknown command: " + line;
             }
-            Wake();
             return "";
         }
         catch (Exception e)
         {
             return e.GetType().Name + ": " + e.Message;
+        }
+        finally
+        {
+            Wake();
         }
     }
 
