@@ -45,7 +45,8 @@ public class EditorTests : IDisposable
 
     static string Text(string name) => Play.Find(name).GetComponent<TMP_InputField>().text;
     static bool Active(string name) => Play.Find(name).activeSelf;
-    static int TextureBytes(string name) => (Play.Find(name).GetComponent<Renderer>().material.mainTexture as Texture2D)?.GetRawTextureData().Length ?? 0;
+    static string Texture(long bytes) => $"texture {bytes} bytes";
+    static readonly long blankBytes = new FileInfo(PlayFile("blank.png")).Length;
 
     static void Save()
     {
@@ -68,11 +69,11 @@ public class EditorTests : IDisposable
         Assert.Equal("https://dl.dropbox.com/s/stand/video.mp4?dl=1", video.url);
         Assert.True(video.isPlaying);
         Assert.False(Active("Video0Placeholder"));
-        Assert.Equal(new FileInfo(PlayFile("blank.png")).Length, TextureBytes("Image0Screen"));
+        Assert.Contains(Texture(blankBytes), Play.Command("show Image0Screen"));
         Assert.False(Active("Image0Placeholder"));
         Assert.False(Active("Logo2Placeholder"));
         // mampara5 answers 404.
-        Assert.Equal(0, TextureBytes("Image4Screen"));
+        Assert.Contains(Texture(0), Play.Command("show Image4Screen"));
         Assert.True(Active("Image4Placeholder"));
         Assert.False(Active("Loading"));
         Assert.Equal(0, Play.Find("Stand2").transform.position.y);
@@ -90,7 +91,7 @@ public class EditorTests : IDisposable
         Play.Command("type Image4 " + server + "blank.png");
         Play.Command("click Load");
 
-        Assert.NotEqual(0, TextureBytes("Image4Screen"));
+        Assert.Contains(Texture(blankBytes), Play.Command("show Image4Screen"));
         Assert.False(Active("Image4Placeholder"));
     }
 
