@@ -152,20 +152,22 @@ public class StandCreator : MonoBehaviour
     {
         if (string.IsNullOrEmpty(imageProyector.url.text))
             yield break;
-        UnityWebRequest request = UnityWebRequestTexture.GetTexture(imageProyector.url.text);
+        using UnityWebRequest request = UnityWebRequestTexture.GetTexture(imageProyector.url.text);
         LoadingPanel.Show(true);
 
-        // The stand is moved to Y 1000 while images load. It is set back to 0 only by the logo
-        // check below.
+        // The stand is moved to Y 1000 while images load. It is set back to 0 only by the check
+        // below.
         StandEditor_UI_Manager.Instance.SetStandY(1000f);
 
         yield return request.SendWebRequest();
 
-        // Only logo downloads (first == false) can close loading. This happens when the last logo
-        // index finishes, or when any logo finishes while the last logo URL is empty. Because
-        // downloads run in parallel, earlier ones may still be pending.
+        // Logo downloads (first == false) close loading. This happens when the last logo index
+        // finishes, or when any logo finishes while the last logo URL is empty; with no logo URL
+        // at all, any panel image closes it. Because downloads run in parallel, earlier ones may
+        // still be pending.
         if ((!first && index >= MyStandCreatorParamas.logoProyectors.Length - 1) ||
-            (!first && MyStandCreatorParamas.logoProyectors.Length > 1 && string.IsNullOrEmpty(MyStandCreatorParamas.logoProyectors[MyStandCreatorParamas.logoProyectors.Length - 1].url.text)))
+            (!first && MyStandCreatorParamas.logoProyectors.Length > 1 && string.IsNullOrEmpty(MyStandCreatorParamas.logoProyectors[MyStandCreatorParamas.logoProyectors.Length - 1].url.text)) ||
+            (first && System.Array.TrueForAll(MyStandCreatorParamas.logoProyectors, logo => string.IsNullOrEmpty(logo.url.text))))
         {
             LoadingPanel.Show(false);
             StandEditor_UI_Manager.Instance.SetStandY(0f);

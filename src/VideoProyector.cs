@@ -5,7 +5,7 @@ using UnityEngine.Networking;
 using TMPro;
 
 [Serializable]
-public struct VideoProyector
+public class VideoProyector
 {
     public VideoPlayer videoScreen;
     public TMP_InputField url;
@@ -53,7 +53,7 @@ public struct VideoProyector
     {
         Debug.Log("Before: " + originalUrl);
 
-        string finalUrl = string.Empty;
+        string finalUrl = originalUrl;
         
         // The placeholder is hidden before playback starts; the error handler is what shows it
         // again.
@@ -65,9 +65,8 @@ public struct VideoProyector
             finalUrl = originalUrl.Replace("dl=0", "dl=1");
         }
 
-        // This checks the already rewritten link, so the host swap runs only after the dl=0 to
-        // dl=1 rewrite.
-        if(finalUrl.Contains("www."))
+        // The host swap runs only on a link that had the dl=0 marker; any other link is kept as it is.
+        if(originalUrl.Contains("dl=0") && finalUrl.Contains("www."))
         {
             finalUrl = finalUrl.Replace("www.", "dl.");
         }

@@ -93,6 +93,16 @@ public class EditorTests : IDisposable
 
         Assert.Contains(Texture(blankBytes), Play.Command("show Image4Screen"));
         Assert.False(Active("Image4Placeholder"));
+
+        // With every logo link cleared a panel image ends loading; a video link without dl=0 is kept.
+        Play.Command("type Logo0");
+        Play.Command("type Logo1");
+        Play.Command("type Logo2");
+        Play.Command("type Video1 " + server + "promo.mp4");
+        Play.Command("click Load");
+        Assert.False(Active("Loading"));
+        Assert.Equal(0, Play.Find("Stand2").transform.position.y);
+        Assert.Equal(server + "promo.mp4", Play.Find("Video1Screen").GetComponent<VideoPlayer>().url);
     }
 
     [Fact]
