@@ -42,7 +42,6 @@ public class StandSender : MonoBehaviour
 
         standCreatorParamas.SetColors(materials);
         standCreatorParamas.contactData = StandEditor_UI_Manager.Instance.ContactData;
-        var newCrt =standCreatorParamas;
     
         standCreatorParamas.contactData.BrandName = stands.items[0].nombre;
         standCreatorParamas.contactData.Description = stands.items[0].descripcion;
@@ -53,61 +52,61 @@ public class StandSender : MonoBehaviour
         standCreatorParamas.contactData.PostalDirection = stands.items[0].direccion;
         standCreatorParamas.contactData.PDF_URL = stands.items[0].extra;
 
-        newCrt.imageProyectors[0].url.text = stands.items[0].mampara1;
-        newCrt.imageProyectors[1].url.text = stands.items[0].mampara2;
-        if (newCrt.imageProyectors.Length >= 3)
+        standCreatorParamas.imageProyectors[0].url.text = stands.items[0].mampara1;
+        standCreatorParamas.imageProyectors[1].url.text = stands.items[0].mampara2;
+        if (standCreatorParamas.imageProyectors.Length >= 3)
         {
-            newCrt.imageProyectors[2].url.text = stands.items[0].mampara3;
+            standCreatorParamas.imageProyectors[2].url.text = stands.items[0].mampara3;
         }
-        if (newCrt.imageProyectors.Length >= 4)
+        if (standCreatorParamas.imageProyectors.Length >= 4)
         {
-            newCrt.imageProyectors[3].url.text = stands.items[0].mampara4;
+            standCreatorParamas.imageProyectors[3].url.text = stands.items[0].mampara4;
         }
-        if (newCrt.imageProyectors.Length >= 5)
+        if (standCreatorParamas.imageProyectors.Length >= 5)
         {
-            newCrt.imageProyectors[4].url.text = stands.items[0].mampara5;
-        }
-
-        newCrt.videoProyectors[0].url.text = stands.items[0].video1;
-        if (newCrt.videoProyectors.Length >= 2)
-        {
-            newCrt.videoProyectors[1].url.text = stands.items[0].video2;
+            standCreatorParamas.imageProyectors[4].url.text = stands.items[0].mampara5;
         }
 
-        newCrt.logoProyectors[0].url.text = stands.items[0].logo1;
-        if (newCrt.logoProyectors.Length >= 2)
+        standCreatorParamas.videoProyectors[0].url.text = stands.items[0].video1;
+        if (standCreatorParamas.videoProyectors.Length >= 2)
         {
-            newCrt.logoProyectors[1].url.text = stands.items[0].logo2;
+            standCreatorParamas.videoProyectors[1].url.text = stands.items[0].video2;
         }
-        if (newCrt.logoProyectors.Length >= 3)
+
+        standCreatorParamas.logoProyectors[0].url.text = stands.items[0].logo1;
+        if (standCreatorParamas.logoProyectors.Length >= 2)
         {
-            newCrt.logoProyectors[2].url.text = stands.items[0].logo3;
+            standCreatorParamas.logoProyectors[1].url.text = stands.items[0].logo2;
+        }
+        if (standCreatorParamas.logoProyectors.Length >= 3)
+        {
+            standCreatorParamas.logoProyectors[2].url.text = stands.items[0].logo3;
         }
 
         // Stored colours get a "#" prefix so TryParseHtmlString accepts them, e.g. "ff0000"
         // becomes "#ff0000".
-        newCrt.colors[0] = "#" + stands.items[0].color1;
-        newCrt.colors[1] = "#" + stands.items[0].color2;
+        standCreatorParamas.colors[0] = "#" + stands.items[0].color1;
+        standCreatorParamas.colors[1] = "#" + stands.items[0].color2;
         // The third colour depends on the material count, so colors must hold one entry per
         // material.
         if (materials.Length >= 3)
         {
-            newCrt.colors[2] = "#" + stands.items[0].color3;
+            standCreatorParamas.colors[2] = "#" + stands.items[0].color3;
         }
 
-        newCrt.socialMediaLinks.WebPage = stands.items[0].web;
-        newCrt.socialMediaLinks.Whatsapp = stands.items[0].whatsapp;
-        newCrt.socialMediaLinks.Telegram = stands.items[0].telegram;
-        newCrt.socialMediaLinks.Facebook = stands.items[0].enlace1;
-        newCrt.socialMediaLinks.Instagram = stands.items[0].enlace2;
-        newCrt.socialMediaLinks.Twitter = stands.items[0].enlace3;
-        newCrt.socialMediaLinks.Messenger = stands.items[0].enlace4;
-        newCrt.socialMediaLinks.VideoConference = stands.items[0].enlace5;
+        standCreatorParamas.socialMediaLinks.WebPage = stands.items[0].web;
+        standCreatorParamas.socialMediaLinks.Whatsapp = stands.items[0].whatsapp;
+        standCreatorParamas.socialMediaLinks.Telegram = stands.items[0].telegram;
+        standCreatorParamas.socialMediaLinks.Facebook = stands.items[0].enlace1;
+        standCreatorParamas.socialMediaLinks.Instagram = stands.items[0].enlace2;
+        standCreatorParamas.socialMediaLinks.Twitter = stands.items[0].enlace3;
+        standCreatorParamas.socialMediaLinks.Messenger = stands.items[0].enlace4;
+        standCreatorParamas.socialMediaLinks.VideoConference = stands.items[0].enlace5;
 
 
         // The singleton must hold these params before ProcessData, because ProcessData reads
         // MyStandCreatorParamas.
-        standCreatorParamas = StandCreator.Instance.MyStandCreatorParamas = newCrt;
+        StandCreator.Instance.MyStandCreatorParamas = standCreatorParamas;
 
         SetMaterialsColor();
 
