@@ -180,7 +180,7 @@ public class StandCreator : MonoBehaviour
         }
         else
         {
-            imageProyector.imageScreen.material.mainTexture = ((DownloadHandlerTexture)request.downloadHandler).texture; ;
+            imageProyector.imageScreen.material.mainTexture = ((DownloadHandlerTexture)request.downloadHandler).texture;
             imageProyector.goToHide.SetActive(false);
         }
     }

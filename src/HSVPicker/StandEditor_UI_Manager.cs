@@ -79,9 +79,9 @@ namespace HSVPicker
         {
             // Form 1 lifts the stand to y = 1000; every other form puts it back at y = 0.
             if (currentForm == 1)
-                SetStandY(       1000);
+                SetStandY(1000);
             else
-                SetStandY(          0);
+                SetStandY(0);
 
             for (int i = 0; i < forms.Length; i++)
             {
