@@ -63,12 +63,12 @@ public class VideoProyector
         if(originalUrl.Contains("dl=0"))
         {   
             finalUrl = originalUrl.Replace("dl=0", "dl=1");
-        }
 
-        // The host swap runs only on a link that had the dl=0 marker; any other link is kept as it is.
-        if(originalUrl.Contains("dl=0") && finalUrl.Contains("www."))
-        {
-            finalUrl = finalUrl.Replace("www.", "dl.");
+            // The host swap runs only on a link that had the dl=0 marker; any other link is kept as it is.
+            if(finalUrl.Contains("www."))
+            {
+                finalUrl = finalUrl.Replace("www.", "dl.");
+            }
         }
 
         Debug.Log("After: " + finalUrl);
